@@ -92,7 +92,7 @@ namespace FlashAnyplace
             
 			string Pth;
 			//get the patch of the executable
-			FileInfo appdir = new FileInfo( System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase); 
+			FileInfo appdir = new FileInfo( System.Reflection.Assembly.GetExecutingAssembly().Location); 
 			Pth = appdir.DirectoryName;
 
 			//we create an assembly object to get access to the embeeded resources.
@@ -127,14 +127,17 @@ namespace FlashAnyplace
 			{
 				Bitmap m_pictureBitmap;
 				//if then we display the splash image from the patch
-				m_pictureBitmap = new Bitmap(Pth + "\\s.jpg");
+				m_pictureBitmap = new Bitmap(Path.Combine(Pth, "s.jpg"));
 				this.pictureBox1.Image = m_pictureBitmap;
+				//the form is mapped only after Load: hide and show it, so the splash shows now
+				this.Hide();
+				this.Show();
 				Application.DoEvents();
 
 				if  (st1[17] == "1") // if playsound enabled for splash screen
 				{
 					//play the sound if exists
-					FlashAnyplace.frmFlashAnyplace.Sound.Play(Pth + "\\sp.wav"); 
+					FlashAnyplace.frmFlashAnyplace.Sound.Play(Path.Combine(Pth, "sp.wav")); 
 				}
 	
 				Thread.Sleep(int.Parse(st1[16])*1000); //wait for the given amount of seconds
@@ -142,7 +145,7 @@ namespace FlashAnyplace
 
 			#endregion
 
-			string FlashFile = "file://" + Pth + "\\swf.swf"; //here we are setting the flash patch (it can be url)
+			string FlashFile = "file://" + Path.Combine(Pth, "swf.swf"); //here we are setting the flash patch (it can be url)
 			string Quality = st1[12]; //Quality of the flash player
 			string Scale = st1[10]; //scale of the flash player
 			string Loop = st1[9]; //loop of the flash player
