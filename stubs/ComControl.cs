@@ -23,24 +23,14 @@ namespace Odyssey.CFCOM
 
 	public class ComEventArgs : EventArgs
 	{
-		private string name;
-		private object[] parameters;
-
 		public ComEventArgs(string name, object[] parameters)
 		{
-			this.name = name;
-			this.parameters = parameters;
+			this.Name = name;
+			this.Parameters = parameters;
 		}
 
-		public string Name
-		{
-			get { return this.name; }
-		}
-
-		public object[] Parameters
-		{
-			get { return this.parameters; }
-		}
+		public string Name { get; private set; }
+		public object[] Parameters { get; private set; }
 	}
 
 	public class ComException : Exception

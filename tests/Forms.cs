@@ -46,6 +46,8 @@ namespace FlashAnyplace.Tests
 			File.WriteAllLines(movie, frames);
 			frmFlashAnyplacePlayer player = new frmFlashAnyplacePlayer(new Form(), "file://" + movie, "hi", "sa", "1", "1", "FFFFFF", "movie", "0");
 			player.Show();
+			// the flash control has read the movie
+			File.Delete(movie);
 			return player;
 		}
 	}

@@ -24,6 +24,8 @@ namespace FlashAnyplace.Tests
 				{
 					Assert.Equal("FlashAnyplace", player.Text);
 					Assert.Equal(new Rectangle(10, 10, 320, 240), player.Bounds);
+					string beside = Path.GetDirectoryName(typeof(frmFlashAnyplace).Assembly.Location);
+					Assert.Equal("file://" + Path.Combine(beside, "swf.swf"), Get(player.Controls.OfType<ComControl>().Single(), "movie"));
 					// the launcher hides as the program does it: shrunk to the smallest window mono allows
 					Assert.True(launcher.Width <= 2 && launcher.Height <= 2);
 				}
