@@ -123,10 +123,11 @@ namespace Odyssey.CFCOM
 			string line = this.frames[this.frame++];
 			int space = line.IndexOf(' ');
 			string word = space < 0 ? line : line.Substring(0, space);
-			if (word.IndexOf('=') >= 0)
+			int equals = word.IndexOf('=');
+			if (equals >= 0)
 			{
 				// NAME=VALUE sets a movie variable
-				this.variables[line.Substring(0, line.IndexOf('='))] = line.Substring(line.IndexOf('=') + 1);
+				this.variables[line.Substring(0, equals)] = line.Substring(equals + 1);
 			}
 			else if (word.Length > 0 && this.ComEvent != null)
 			{
