@@ -12,10 +12,16 @@ namespace FlashAnyplace.Tests
 {
 	public class FSCommandTests
 	{
+		// a private field of a form, where mono keeps what a user sees of a dialog
+		private static T Field<T>(Type type, object of, string name)
+		{
+			return (T)type.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(of);
+		}
+
 		// the text of a message box under mono
 		private static string Message(Form box)
 		{
-			return (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
+			return Field<string>(box.GetType(), box, "msgbox_text");
 		}
 
 		[Fact]
@@ -80,12 +86,12 @@ namespace FlashAnyplace.Tests
 			using (frmFlashAnyplacePlayer player = Forms.Play("flashstudio.browsefile picked"))
 			{
 				ComControl flash = player.Controls.OfType<ComControl>().Single();
-				FileDialog dialog = (FileDialog)typeof(frmFlashAnyplacePlayer).GetField("openFileDialog1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(player);
+				FileDialog dialog = Field<FileDialog>(typeof(frmFlashAnyplacePlayer), player, "openFileDialog1");
 				Forms.Answer(form =>
 				{
 					// types the path and presses Open, as a user does
-					((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).Text = chosen;
-					((Button)typeof(FileDialog).GetField("openSaveButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).PerformClick();
+					Field<ComboBox>(typeof(FileDialog), dialog, "fileNameComboBox").Text = chosen;
+					Field<Button>(typeof(FileDialog), dialog, "openSaveButton").PerformClick();
 				});
 				Assert.True(Forms.Until(() => dialog.FileName == chosen));
 				Assert.True(Forms.Until(() => chosen.Equals(flash.Invoke("GetVariable", InvokeFlags.DISPATCH_METHOD, "picked"))));
