@@ -103,9 +103,10 @@ namespace FlashAnyplace
 			System.IO.Stream str = asm.GetManifestResourceStream("solsaVel.app.txt"); 
 
 			//we will store it as an ASCII encoded string variable.
-			byte[] barray = new byte[4096];
-			str.Read(barray, 0, 4096);
-			string app = System.Text.Encoding.ASCII.GetString(barray, 0, (int)4096);
+			byte[] barray = new byte[str.Length];
+			str.Read(barray, 0, barray.Length);
+			string app = System.Text.Encoding.ASCII.GetString(barray, 0, barray.Length);
+			str.Close();
 
 			//split the variables from the resource string
 			string[] st1 = app.Split('|');

@@ -240,11 +240,11 @@ namespace FlashAnyplace
 		private void flashPlayer_ComEvent(object sender, Odyssey.CFCOM.ComEventArgs e)
 		{
 			//this is the event handler for the FSCommand
-			string command = ((string)(((object[])e.Parameters)[0])).ToLower();
-			string args = (string)(((object[])e.Parameters)[1]);
-			
 			if (e.Name == "FSCommand")
 			{
+				string command = ((string)(((object[])e.Parameters)[0])).ToLower();
+				string args = (string)(((object[])e.Parameters)[1]);
+			
 				//Every Error is handeled
 				try
 				{
@@ -385,7 +385,7 @@ namespace FlashAnyplace
 
 					#endregion
 				}
-				catch(ComException)
+				catch(Exception)
 				{
 					MessageBox.Show("FSP Exception Handler:You have used the wrong number of parameters.");
 				
@@ -400,14 +400,20 @@ namespace FlashAnyplace
 
 		private void menuItem2_Click_1(object sender, System.EventArgs e)
 		{
-			this.inputPanel1.Enabled=true;
-			this.flashPlayer.Height = flashPlayer.Height-this.inputPanel1.Bounds.Height;
+			if (!this.inputPanel1.Enabled)
+			{
+				this.inputPanel1.Enabled=true;
+				this.flashPlayer.Height = flashPlayer.Height-this.inputPanel1.Bounds.Height;
+			}
 		}
 
 		private void menuItem3_Click(object sender, System.EventArgs e)
 		{
-			this.flashPlayer.Height= flashPlayer.Height+this.inputPanel1.Bounds.Height;
-			this.inputPanel1.Enabled=false;
+			if (this.inputPanel1.Enabled)
+			{
+				this.flashPlayer.Height= flashPlayer.Height+this.inputPanel1.Bounds.Height;
+				this.inputPanel1.Enabled=false;
+			}
 		}
 
 		private void frmFlashAnyplacePlayer_Closed(object sender, System.EventArgs e)

@@ -110,15 +110,28 @@ namespace FlashAnyplace.Tests
 			}
 		}
 
-		[Fact]
-		public void BareArgumentNamingNoVariableShowsTheHandlerMessageAndThePlayGoesOn()
+		[Theory]
+		[InlineData("flashstudio.empty nosuch,\"a\",\"b\"")] // a bare argument naming no variable
+		[InlineData("flashstudio.position \"7\"")] // too few arguments
+		public void AFailingCommandShowsTheHandlerMessageAndThePlayGoesOn(string command)
 		{
 			string shown = null;
-			using (frmFlashAnyplacePlayer player = Forms.Play("flashstudio.empty nosuch,\"a\",\"b\"", "flashstudio.position \"7\",\"8\""))
+			using (frmFlashAnyplacePlayer player = Forms.Play(command, "flashstudio.position \"7\",\"8\""))
 			{
 				Forms.Answer(box => { shown = Message(box); box.DialogResult = DialogResult.OK; });
 				Assert.True(Forms.Until(() => player.Left == 7 && player.Top == 8));
 				Assert.StartsWith("FSP Exception Handler", shown);
+			}
+		}
+
+		[Fact]
+		public void EventsOtherThanFSCommandArePassedOver()
+		{
+			using (frmFlashAnyplacePlayer player = Forms.Play())
+			{
+				ComControl flash = player.Controls.OfType<ComControl>().Single();
+				// the flash control raises OnReadyStateChange with the new state as a movie loads
+				Field<ComEventHandler>(typeof(ComControl), flash, "ComEvent")(flash, new ComEventArgs("OnReadyStateChange", new object[] { 4 }));
 			}
 		}
 	}
