@@ -187,10 +187,10 @@ namespace FlashAnyplace
 		#region FSCommand
 
 
-		private bool isvariable(string argument)
+		private bool isquoted(string argument)
 		{
 			//we are using this function to define if an argument is in quotes or not.
-			//if it does we are treating it as variable, if it is not we are backdript it.
+			//if it is, it is a plain value; if it is not, it names a flash variable.
 			bool retval;
 			if (argument.StartsWith("\""))
 			{
@@ -211,7 +211,7 @@ namespace FlashAnyplace
 			string[] argsplitted;
 			argsplitted = args.Split(',');
 			//if the input is not between two quotes then it is geting back from flash
-			if (isvariable(argsplitted[index]) == false)
+			if (isquoted(argsplitted[index]) == false)
 			{
 				retval = (string)flashPlayer.Invoke("GetVariable", InvokeFlags.DISPATCH_METHOD | InvokeFlags.DISPATCH_PROPERTYGET, argsplitted[index]);	
 			}
