@@ -109,12 +109,12 @@ namespace FlashAnyplace
 			str.Close();
 
 			//split the variables from the resource string
-			string[] st1 = app.Split('|');
+			string[] settings = app.Split('|');
 
 			Cursor.Current = Cursors.WaitCursor;
 
 			//we set the caption from the app.txt
-			this.Text = st1[4];
+			this.Text = settings[4];
 
 			this.Text = ""; //we can not use the flashplayer title in the title !!!!!!!!!!!!!!
 
@@ -124,7 +124,7 @@ namespace FlashAnyplace
 
 			#region for splash screen
  
-			if (st1[15] == "1") // is splash screen enabled on the app.txt?
+			if (settings[15] == "1") // is splash screen enabled on the app.txt?
 			{
 				Bitmap m_pictureBitmap;
 				//if then we display the splash image from the patch
@@ -135,25 +135,25 @@ namespace FlashAnyplace
 				this.Show();
 				Application.DoEvents();
 
-				if  (st1[17] == "1") // if playsound enabled for splash screen
+				if  (settings[17] == "1") // if playsound enabled for splash screen
 				{
 					//play the sound if exists
 					FlashAnyplace.frmFlashAnyplace.Sound.Play(Path.Combine(Pth, "sp.wav")); 
 				}
 	
-				Thread.Sleep(int.Parse(st1[16])*1000); //wait for the given amount of seconds
+				Thread.Sleep(int.Parse(settings[16])*1000); //wait for the given amount of seconds
 			}
 
 			#endregion
 
 			string FlashFile = "file://" + Path.Combine(Pth, "swf.swf"); //here we are setting the flash patch (it can be url)
-			string Quality = st1[12]; //Quality of the flash player
-			string Scale = st1[10]; //scale of the flash player
-			string Loop = st1[9]; //loop of the flash player
-			string Menu = st1[8]; //menu property
-			string BackgroundColor = st1[11]; //background color
-			string caption = st1[4];
-			string enablekeyboard=st1[18];
+			string Quality = settings[12]; //Quality of the flash player
+			string Scale = settings[10]; //scale of the flash player
+			string Loop = settings[9]; //loop of the flash player
+			string Menu = settings[8]; //menu property
+			string BackgroundColor = settings[11]; //background color
+			string caption = settings[4];
+			string enablekeyboard=settings[18];
 
 			//we create our own flashplayer form with the given parameters
 			FlashAnyplace.frmFlashAnyplacePlayer fp = new frmFlashAnyplacePlayer(this, FlashFile, Quality, Scale, Loop, Menu, BackgroundColor,caption,enablekeyboard);
@@ -163,18 +163,18 @@ namespace FlashAnyplace
             this.Height = 0;
 
 
-			fp.Width = int.Parse(st1[0]);
-			fp.Height = int.Parse(st1[1]);
-			fp.Left = int.Parse(st1[2]);
-			fp.Top = int.Parse(st1[3]);
-			fp.Text = st1[4];
+			fp.Width = int.Parse(settings[0]);
+			fp.Height = int.Parse(settings[1]);
+			fp.Left = int.Parse(settings[2]);
+			fp.Top = int.Parse(settings[3]);
+			fp.Text = settings[4];
 
-			if (st1[7] == "1") //maximise enabled?
+			if (settings[7] == "1") //maximise enabled?
 			{
 				fp.WindowState = FormWindowState.Maximized;
 			}
 
-			if (st1[6] == "1") //thin border enabled?
+			if (settings[6] == "1") //thin border enabled?
 			{
 				fp.FormBorderStyle = FormBorderStyle.FixedToolWindow;
 			}
@@ -182,13 +182,13 @@ namespace FlashAnyplace
 			//used to display our form.
 			fp.Show();
 
-			fp.Width = int.Parse(st1[0]);
-			fp.Height = int.Parse(st1[1]);
+			fp.Width = int.Parse(settings[0]);
+			fp.Height = int.Parse(settings[1]);
 
-			if (st1[14] == "0")//position on screen property
+			if (settings[14] == "0")//position on screen property
 			{
-				fp.Left = int.Parse(st1[2]);
-				fp.Top = int.Parse(st1[3]);
+				fp.Left = int.Parse(settings[2]);
+				fp.Top = int.Parse(settings[3]);
 			}
 			else
 			{
@@ -197,7 +197,7 @@ namespace FlashAnyplace
 			}
 
 			#region for fullscreen
-			if (st1[19] == "fsc") //if full screen enabled
+			if (settings[19] == "fsc") //if full screen enabled
 			{
 				fp.WindowState = FormWindowState.Maximized;
 				fp.FormBorderStyle = FormBorderStyle.None;
@@ -205,7 +205,7 @@ namespace FlashAnyplace
                 fp.Menu = null;
 			}
 
-			if (st1[19] == "max") //if maximize is enabled
+			if (settings[19] == "max") //if maximize is enabled
 			{
 				fp.WindowState = System.Windows.Forms.FormWindowState.Maximized;
 			}
