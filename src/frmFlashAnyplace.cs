@@ -97,7 +97,6 @@ namespace FlashAnyplace
 
 			//we create an assembly object to get access to the embeeded resources.
 			Assembly asm = System.Reflection.Assembly.GetExecutingAssembly();
-			string[] res = asm.GetManifestResourceNames();
 			
 			//we are extracting the app.txt resource from the assembly.
 			System.IO.Stream str = asm.GetManifestResourceStream("solsaVel.app.txt"); 
@@ -126,10 +125,8 @@ namespace FlashAnyplace
  
 			if (settings[15] == "1") // is splash screen enabled on the app.txt?
 			{
-				Bitmap m_pictureBitmap;
 				//if then we display the splash image from the patch
-				m_pictureBitmap = new Bitmap(Path.Combine(Pth, "s.jpg"));
-				this.pictureBox1.Image = m_pictureBitmap;
+				this.pictureBox1.Image = new Bitmap(Path.Combine(Pth, "s.jpg"));
 				//the form is mapped only after Load: hide and show it, so the splash shows now
 				this.Hide();
 				this.Show();

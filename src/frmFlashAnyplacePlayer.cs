@@ -242,8 +242,8 @@ namespace FlashAnyplace
 			//this is the event handler for the FSCommand
 			if (e.Name == "FSCommand")
 			{
-				string command = ((string)(((object[])e.Parameters)[0])).ToLower();
-				string args = (string)(((object[])e.Parameters)[1]);
+				string command = ((string)e.Parameters[0]).ToLower();
+				string args = (string)e.Parameters[1];
 			
 				//Every Error is handeled
 				try
